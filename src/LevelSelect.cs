@@ -351,8 +351,8 @@ public class LevelSelect : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Map 1 stores the displayed level number minus one, so button id maps to the page's level;
-	/// maps 2 and 3 store the raw button id, and map 3 writes to the story-one slot.
+	/// Maps 1 and 2 store the displayed level number minus one, so button id maps to the page's
+	/// level; map 3 stores the raw button id, and writes to the story-one slot.
 	/// </summary>
 	public void LoadLevel(int id){
 		buttonAudioSource.Play();
@@ -364,7 +364,7 @@ public class LevelSelect : MonoBehaviour {
 			StartCoroutine (LoadTheLevel (storySceneName_One));
 		}
 		if(PlayerPrefsManager.GetMap()==2){
-            PlayerPrefsManager.SetCurrentLevelOfStoryTwo (id);
+            PlayerPrefsManager.SetCurrentLevelOfStoryTwo (levelNumber[id]-1);
 
 			StartCoroutine (LoadTheLevel (storySceneName_Two));
 		}

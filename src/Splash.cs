@@ -126,14 +126,12 @@ public class Splash : MonoBehaviour {
     }
 
     /// <summary>
-    /// GDPRDone runs twice here, once inside SeeLessReleventAds and once directly, so the ad
-    /// objects are instantiated twice.
+    /// SeeLessReleventAds already runs GDPRDone, so the ad objects are made once.
     /// </summary>
     public void YesNoAdsPurchased()
     {
         SeeLessReleventAds ();
         PlayerPrefsManager.SetAdsPurchased (3);
-        GDPRDone ();
         infoDialoge.ShowInformation ("Congratulation! You removed ads", noAdsPanel);
     }
 

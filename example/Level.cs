@@ -1,0 +1,7 @@
+// The story level scene, built as the game's Inspector sets it up.
+public partial class Host
+{
+    void BuildLevel()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Host host = new Host();
+        host.Start();
+        host.Run(Console.In);
+    }
+}
