@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// time is not used in the shown code.
+/// Removes its object time seconds after it starts.
 /// </summary>
 public class DestroyObjects : MonoBehaviour 
 {
@@ -9,6 +9,6 @@ public class DestroyObjects : MonoBehaviour
 
     void Start()
     {
-
+        Destroy(gameObject, time);
     }
 }

@@ -15,8 +15,8 @@ public class EnemyAdvanced : MonoBehaviour
     public float chaseRange;
     public float bulletSpeed;
 
-    public GameObject player;
-    public GameObject playerCamera;
+    public GameObject player { get; private set; }
+    public GameObject playerCamera { get; private set; }
 
     /// <summary>
     /// Takes the values of one difficulty row of EnemyManager, in its order.

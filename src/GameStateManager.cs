@@ -203,10 +203,10 @@ public class GameStateManager : MonoBehaviour {
 		Time.timeScale = 1.0f;
 		useTimeLimit = getUseTime;
 		levelCash = getLevelCash;
+		// The level's time is kept for the countdown and for RespawnPlayer.
+		secondsOfCurrentLevel = getSeconds;
+		minutesOfCurrentLevel = getMinutes;
 		seconds = getSeconds;
-		// Overwrites getSeconds with secondsOfCurrentLevel. The same happens to minutes on the
-		// line after the next one. The countdown therefore starts from those fields, not from the
-		// arguments.
 		seconds = secondsOfCurrentLevel;
 		minutes = getMinutes;
 		minutes = minutesOfCurrentLevel;
@@ -227,6 +227,8 @@ public class GameStateManager : MonoBehaviour {
 		Time.timeScale = 1.0f;
 		useTimeLimit = getUseTime;
 		levelCash = getLevelCash;
+		secondsOfCurrentLevel = getSeconds;
+		minutesOfCurrentLevel = getMinutes;
 		seconds = getSeconds;
 		minutes = getMinutes;
 		useMinimap = useMap;
@@ -425,16 +427,15 @@ public class GameStateManager : MonoBehaviour {
 			if(rateScreenCounter%2==0) gameRateScreen.SetActive(true);
 		}
 		rateScreenCounter++;
-		// Both sides of this comparison are the same call, so the story level count always
-		// increases by 1 on map 1. The same holds for map 2.
-		if(PlayerPrefsManager.GetMap()==1 && PlayerPrefsManager.GetLevelsOfStory_One()==PlayerPrefsManager.GetLevelsOfStory_One()) {
+		// The next level opens only when the level finished is the last open one on its map.
+		if(PlayerPrefsManager.GetMap()==1 && PlayerPrefsManager.GetCurrentLevelOfStoryOne()+1==PlayerPrefsManager.GetLevelsOfStory_One()) {
 			PlayerPrefsManager.SetLevelsOfStory_One(PlayerPrefsManager.GetLevelsOfStory_One()+1);
 		}
-		if(PlayerPrefsManager.GetMap()==2 && PlayerPrefsManager.GetLevelsOfStory_Two()==PlayerPrefsManager.GetLevelsOfStory_Two()) {
+		if(PlayerPrefsManager.GetMap()==2 && PlayerPrefsManager.GetCurrentLevelOfStoryTwo()+1==PlayerPrefsManager.GetLevelsOfStory_Two()) {
 			PlayerPrefsManager.SetLevelsOfStory_Two(PlayerPrefsManager.GetLevelsOfStory_Two()+1);
 		}
 		currentEarnedCash.text = "Cash earned : "+GetTotalCash();
-		// Stores the level total with SetCash, replacing the stored cash rather than adding to it.
+		// Adds the level total to the stored cash.
 		SaveScore(GetTotalCash());
 		levelCompletedScreen.SetActive(true);
 		//game center and google play

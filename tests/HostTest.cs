@@ -43,6 +43,15 @@ public abstract class HostTest : IDisposable
         Run("call Splash.SeeReleventAds", "wait 4");
     }
 
+    /// <summary>From the menus into a level through the level pages; the level's Start is next.</summary>
+    protected void ToLevel(int map, int button)
+    {
+        ToMenus();
+        Run("call OnOffManager.SetActive LevelScreen", "call LevelSelect.SetMap " + map, "call OnOffManager.SetActive LevelsPage",
+            "call LevelSelect.LoadLevel " + button);
+        while (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex < 2) host.Wait(Engine.frameLength);
+    }
+
     protected string Text(string name) { return host.Find(name).GetComponent<Text>().text; }
     protected bool Active(string name) { return host.Find(name).activeInHierarchy; }
     protected float Fill(string name) { return host.Find(name).GetComponent<Image>().fillAmount; }
