@@ -70,6 +70,19 @@ public partial class Host
         string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
         string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : "";
+        try { if (!Command(words, rest)) return !Application.quitRequested; }
+        catch (Exception e) when (!(e is TargetInvocationException))
+        {
+            Console.WriteLine("Can't do '" + line.Trim() + "': " + e.Message);
+            return true;
+        }
+        Engine.Frame();
+        return !Application.quitRequested;
+    }
+
+    /// <summary>Carries out one command; false when no frame is to follow it.</summary>
+    bool Command(string[] words, string rest)
+    {
         switch (words[0])
         {
             case "call": Call(words.Skip(1).ToArray()); break;
@@ -80,16 +93,15 @@ public partial class Host
                 if (toggleHandlers.TryGetValue(toggle, out Action handler)) handler();
                 break;
             case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); break;
-            case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return !Application.quitRequested;
+            case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return false;
             case "show": Show(); break;
             case "prefs":
                 foreach (var pair in PlayerPrefs.Entries) Console.WriteLine(pair.Key + " = " + pair.Value);
                 break;
-            case "quit": return false;
+            case "quit": Application.quitRequested = true; return false;
             default: Console.WriteLine("Unknown command: " + words[0]); break;
         }
-        Engine.Frame();
-        return !Application.quitRequested;
+        return true;
     }
 
     public void Wait(float seconds)

@@ -74,6 +74,7 @@ public class LevelTests : HostTest
         Assert.Equal(0f, player.transform.position.x);
         Assert.Same(player.transform, host.Get<MapCanvasController>().playerTransform);
         Assert.All(Enemies(), e => Assert.Same(player, e.GetComponent<EnemyAdvanced>().player));
+        Assert.All(Enemies(), e => Assert.Same(host.Find("PlayerCamera"), e.GetComponent<EnemyAdvanced>().playerCamera));
         Assert.True(Active("TimeBar") && Active("MiniMap") && Active("PauseButton") && Active("Gameplay") && Active("SwipePanel"));
         Assert.False(Active("ObjectiveScreen"));
         Assert.Contains("Banner shown", Output);
@@ -304,9 +305,11 @@ public class LevelTests : HostTest
         ToLevel(1, 0);
         AdsManager ads = AdsManager.instance;
         Assert.Equal(1, Count<AdsManager>());
-        Run("call AdsManager.ShowAdmobInterstitial", "call AdsManager.ShowAdmobInterstitial", "call AdsManager.HideAdmobBanner");
+        Run("call AdsManager.ShowAdmobInterstitial", "call AdsManager.ShowAdmobInterstitial");
         Assert.Equal(2, Output.Split("Interstitial shown").Length - 1);
-        Assert.Contains("Banner hidden", Output);
+        int before = Output.Length;
+        Run("call AdsManager.ShowAdmobBanner", "call AdsManager.HideAdmobBanner");
+        Assert.EndsWith("Banner shown\nBanner hidden\n", Output.Substring(before).Replace("\r", ""));
 
         Advertisement.ready = false;
         Run("wait 0.5", "call GameStateManager.OkButton", "wait 1", "call GameStateManager.LevelFailed", "call GameStateManager.WatchVideoForRespawn");

@@ -71,11 +71,22 @@ namespace GoogleMobileAds.Api
     public class BannerView : Ad
     {
         readonly string adUnitId;
+        bool showing;
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
         public void LoadAd(AdRequest request) { Load(adUnitId); }
-        public void Show() { if (loaded) Debug.Log("Banner shown"); }
-        public void Hide() { Debug.Log("Banner hidden"); }
-        public void Destroy() { loaded = false; }
+        public void Show()
+        {
+            if (!loaded || showing) return;
+            showing = true;
+            Debug.Log("Banner shown");
+        }
+        public void Hide()
+        {
+            if (!showing) return;
+            showing = false;
+            Debug.Log("Banner hidden");
+        }
+        public void Destroy() { loaded = showing = false; }
     }
 
     public class InterstitialAd : Ad
