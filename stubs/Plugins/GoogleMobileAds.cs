@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads (AdMob) Unity plug-in: no ad network is reached. A load
 // succeeds when its ad unit id is not empty, else it reports a failure.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -25,9 +24,8 @@ namespace GoogleMobileAds.Api
 
         public class Builder
         {
-            readonly List<string> keywords = new List<string>();
             public Builder AddTestDevice(string deviceId) { return this; }
-            public Builder AddKeyword(string keyword) { keywords.Add(keyword); return this; }
+            public Builder AddKeyword(string keyword) { return this; }
             public Builder SetGender(Gender gender) { return this; }
             public Builder SetBirthday(DateTime birthday) { return this; }
             public Builder TagForChildDirectedTreatment(bool tag) { return this; }

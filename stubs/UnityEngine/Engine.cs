@@ -300,12 +300,11 @@ namespace UnityEngine
             c.waitUntil = c.routine.Current is WaitForSeconds w ? time + w.seconds : 0;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine c in routines)
                 if (c.routine == routine) c.done = true;
         }
-        internal static void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
         internal static void Invoke(MonoBehaviour owner, string name, float delay)
         {

@@ -39,8 +39,7 @@ namespace UnityEngine
 
         class LocalUser : ILocalUser
         {
-            public bool authenticated { get; private set; }
-            public void Authenticate(Action<bool> callback) { authenticated = true; callback?.Invoke(true); }
+            public void Authenticate(Action<bool> callback) { callback?.Invoke(true); }
         }
     }
 }
@@ -49,7 +48,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 }
