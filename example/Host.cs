@@ -215,10 +215,12 @@ public partial class Host
         return image;
     }
 
-    Toggle Switch(string name, GameObject parent, Action onChange)
+    /// <summary>A toggle, on; one of a group is built off, so that the scene's script chooses the one on.</summary>
+    Toggle Switch(string name, GameObject parent, Action onChange, ToggleGroup group = null)
     {
         Toggle toggle = Add<Toggle>(name, parent);
         toggleHandlers[toggle] = onChange;
+        if (group) { toggle.isOn = false; toggle.group = group; }
         return toggle;
     }
 

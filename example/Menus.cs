@@ -88,12 +88,14 @@ public partial class Host
         settings.AmbientSound = Switch("Sound", settings.gameObject, settings.Set_AmbientSound);
         settings.AmbientMusic = Switch("Music", settings.gameObject, settings.Set_AmbientMusic);
         settings.amplifyColor = Switch("Color", settings.gameObject, settings.Set_AmplifyColor);
-        settings.lowQualityToggle = Switch("LowQuality", settings.gameObject, () => settings.SetQualityLevel(0));
-        settings.midQualityToggle = Switch("MidQuality", settings.gameObject, () => settings.SetQualityLevel(3));
-        settings.highQualityToggle = Switch("HighQuality", settings.gameObject, () => settings.SetQualityLevel(5));
-        settings.lowResToggle = Switch("LowResolution", settings.gameObject, () => settings.SetResolution(506));
-        settings.medResToggle = Switch("MidResolution", settings.gameObject, () => settings.SetResolution(720));
-        settings.highResToggle = Switch("HighResolution", settings.gameObject, () => settings.SetResolution(1080));
+        ToggleGroup quality = Add<ToggleGroup>("QualityGroup", settings.gameObject);
+        ToggleGroup resolution = Add<ToggleGroup>("ResolutionGroup", settings.gameObject);
+        settings.lowQualityToggle = Switch("LowQuality", settings.gameObject, () => settings.SetQualityLevel(0), quality);
+        settings.midQualityToggle = Switch("MidQuality", settings.gameObject, () => settings.SetQualityLevel(3), quality);
+        settings.highQualityToggle = Switch("HighQuality", settings.gameObject, () => settings.SetQualityLevel(5), quality);
+        settings.lowResToggle = Switch("LowResolution", settings.gameObject, () => settings.SetResolution(506), resolution);
+        settings.medResToggle = Switch("MidResolution", settings.gameObject, () => settings.SetResolution(720), resolution);
+        settings.highResToggle = Switch("HighResolution", settings.gameObject, () => settings.SetResolution(1080), resolution);
 
         NameManager name = Add<NameManager>("NameDialog", canvas, false);
         menu.nameDialouge = name.gameObject;
@@ -155,7 +157,7 @@ public partial class Host
         episodes.Episodes = new RectTransform[3];
         for (int i = 0; i < 3; i++)
             episodes.Episodes[i] = (RectTransform)Labelled("Episode" + (i + 1), levels.modeSelection, "Episode " + (i + 1), i == 0).transform;
-        episodes.level = new[] { Labelled("EpisodeLevels", levels.modeSelection, "Episode 1 levels") };
+        episodes.level = new[] { Labelled("EpisodeLevels", levels.modeSelection, "Episode 1 levels", true) };
         episodes.episode1Temp = (RectTransform)Obj("EpisodeOpen", levels.modeSelection).transform;
         episodes.episode1Temp.anchoredPosition = new Vector2(0, 200);
         episodes.T = (RectTransform)Obj("EpisodeClosed", levels.modeSelection).transform;

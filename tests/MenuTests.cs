@@ -150,6 +150,11 @@ public class MenuTests : HostTest
         Assert.False(Active("ButtonAudio"));
         Assert.True(Active("MusicAudio"));
         Assert.Equal(0, QualitySettings.GetQualityLevel());
+
+        // Opened again, only the saved quality and the saved resolution show on.
+        Run("call OnOffManager.SetFasle SettingsPanel", "call OnOffManager.SetActive SettingsPanel");
+        string[] toggles = { "LowQuality", "MidQuality", "HighQuality", "LowResolution", "MidResolution", "HighResolution" };
+        Assert.Equal(new[] { "LowQuality", "HighResolution" }, toggles.Where(t => host.Find(t).GetComponent<Toggle>().isOn));
     }
 
     [Fact]
@@ -314,7 +319,9 @@ public class MenuTests : HostTest
         Assert.True(host.Find("NeedCash").activeSelf);
         Run("call HideGameobject.HideThis");
         Assert.False(host.Find("NeedCash").activeSelf);
-        Run("call OnOffManager.SetActive LevelScreen", "call LevelOnOff.Clicked");
+        Run("call OnOffManager.SetActive LevelScreen");
+        Assert.True(Active("Episode1") && !Active("Episode2") && !Active("Episode3") && Active("EpisodeLevels"));
+        Run("call LevelOnOff.Clicked");
         Assert.True(Active("Episode1") && Active("Episode2") && Active("Episode3") && !Active("EpisodeLevels"));
         Run("call LevelOnOff.Clicked");
         Assert.True(Active("Episode1") && !Active("Episode2") && !Active("Episode3") && Active("EpisodeLevels"));

@@ -2,6 +2,8 @@
 // plain components and assets that the game's scripts use.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -120,9 +122,11 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
     }
 
-    /// <summary>Kept in memory for the life of the process.</summary>
+    /// <summary>Kept in memory; Save writes every key with its type and value to PlayerPrefs.txt in
+    /// the folder the program was started from, and Load reads them back.</summary>
     public static class PlayerPrefs
     {
+        const string file = "PlayerPrefs.txt";
         static readonly SortedDictionary<string, object> values = new SortedDictionary<string, object>(StringComparer.Ordinal);
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
@@ -130,6 +134,27 @@ namespace UnityEngine
         public static void SetString(string key, string value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
+
+        /// <summary>A line a key: its type, its name and its value, split by tabs.</summary>
+        public static void Save()
+        {
+            List<string> lines = new List<string>();
+            foreach (var pair in values)
+                lines.Add(pair.Value is int i ? "int\t" + pair.Key + "\t" + i.ToString(CultureInfo.InvariantCulture) : "string\t" + pair.Key + "\t" + pair.Value);
+            File.WriteAllLines(file, lines);
+        }
+
+        /// <summary>The stand-in's own, as Unity does at launch: reads back what Save wrote, if anything.</summary>
+        public static void Load()
+        {
+            if (!File.Exists(file)) return;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] parts = line.Split(new[] { '\t' }, 3);
+                values[parts[1]] = parts[0] == "int" ? (object)int.Parse(parts[2], CultureInfo.InvariantCulture) : parts[2];
+            }
+        }
+
         /// <summary>The stand-in's own: every saved key and value, for the host.</summary>
         public static IEnumerable<KeyValuePair<string, object>> Entries { get { return values; } }
     }

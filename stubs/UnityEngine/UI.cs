@@ -1,4 +1,6 @@
 // Stand-in for Unity's UI (UnityEngine.UI) and SceneManagement: state only, no drawing.
+using System.Collections.Generic;
+
 namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
@@ -26,7 +28,34 @@ namespace UnityEngine.UI
     public class Toggle : Behaviour
     {
         [SerializeField] bool m_IsOn = true;
-        public bool isOn { get { return m_IsOn; } set { m_IsOn = value; } }
+        ToggleGroup m_Group;
+        /// <summary>Turning this toggle on turns the group's other toggles off.</summary>
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                m_IsOn = value;
+                if (value && m_Group)
+                    foreach (Toggle other in m_Group.toggles)
+                        if (other != this) other.m_IsOn = false;
+            }
+        }
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set
+            {
+                if (m_Group) m_Group.toggles.Remove(this);
+                m_Group = value;
+                if (value) value.toggles.Add(this);
+            }
+        }
+    }
+
+    public class ToggleGroup : Behaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
     public class Button : Behaviour
