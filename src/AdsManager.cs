@@ -52,6 +52,7 @@ public class AdsManager : MonoBehaviour {
     [HideInInspector]public bool gameplayNativeReward;
     [HideInInspector]public bool doubleReward;
     [HideInInspector]public bool reSpawnPlayer;
+    [HideInInspector]public bool skipLevel;
 
 
     public void Awake()
@@ -101,7 +102,11 @@ public class AdsManager : MonoBehaviour {
         }
         else 
         {
+#if UNITY_IOS
+        appId = iOSAppId;
+#else
         appId = androidAppId;
+#endif
         }
 
 
@@ -146,6 +151,7 @@ public class AdsManager : MonoBehaviour {
         gameplayNativeReward = false ;
         doubleReward = false ;
 		reSpawnPlayer = false;
+        skipLevel = false;
     }
 
 	
@@ -173,7 +179,11 @@ public class AdsManager : MonoBehaviour {
         local_ad_unit_id = "ca-app-pub-3940256099942544/6300978111";
         }else 
         {
+#if UNITY_IOS
+        local_ad_unit_id = iOSBanner;
+#else
         local_ad_unit_id = androidBanner;
+#endif
         }
 
         // Clean up banner ad sample.
@@ -208,7 +218,11 @@ public class AdsManager : MonoBehaviour {
         }
         else 
         {
+#if UNITY_IOS
+        local_ad_unit_id = iOSInterstitial;
+#else
         local_ad_unit_id = androidInterstitial;
+#endif
         }
         if (interstitial != null)
         {
@@ -241,7 +255,11 @@ public class AdsManager : MonoBehaviour {
         local_ad_unit_id = "ca-app-pub-3940256099942544/5224354917";
         }else 
         {
+#if UNITY_IOS
+        local_ad_unit_id =   iOSRewardVideo;
+#else
         local_ad_unit_id =   androidRewardVideo;
+#endif
         }
         rewardBasedVideo.LoadAd(CreateAdRequest(), local_ad_unit_id);
     }
@@ -252,9 +270,8 @@ public class AdsManager : MonoBehaviour {
 			interstitial.Show();
 		} else {
 			print("Interstitial is not ready yet");
-
+			RequestInterstitial ();
 		}
-        RequestInterstitial ();
 	}
 
     public void ShowAdmobBanner()
@@ -327,6 +344,22 @@ public class AdsManager : MonoBehaviour {
 
                ShowOptions options = new ShowOptions();
                options.resultCallback = AdCallbackhandlerForDoubleReward ;
+
+               if(Advertisement.IsReady(placementId))
+               {
+                  Advertisement.Show(placementId, options);
+               }
+#endif
+    }
+
+    public void ShowUnityRewardedVideoForSkipLevel()
+    {
+        #if !UNITY_WEBGL
+               string placementId = "rewardedVideo";
+               if (placementId.Equals(string.Empty)) placementId = null;
+
+               ShowOptions options = new ShowOptions();
+               options.resultCallback = AdCallbackhandlerForSkipLevel;
 
                if(Advertisement.IsReady(placementId))
                {
@@ -419,6 +452,22 @@ public class AdsManager : MonoBehaviour {
     {
         case ShowResult.Finished:
             GameStateManager.instance.DoubleTheReward();
+            break;
+        case ShowResult.Skipped:
+            GameStateManager.instance.RewardedVideoFailed();
+            break;
+        case ShowResult.Failed:
+            GameStateManager.instance.RewardedVideoFailed();
+            break;
+    }
+    }
+
+    void AdCallbackhandlerForSkipLevel(ShowResult result)
+    {
+        switch(result)
+    {
+        case ShowResult.Finished:
+            GameStateManager.instance.SkipTheLevel();
             break;
         case ShowResult.Skipped:
             GameStateManager.instance.RewardedVideoFailed();
@@ -562,6 +611,7 @@ public class AdsManager : MonoBehaviour {
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         MonoBehaviour.print("HandleInterstitialClosed event received");
+        RequestInterstitial();
     }
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)
@@ -636,6 +686,10 @@ public class AdsManager : MonoBehaviour {
          else if (admobRewardPurpose == 6)
         {
             levelSelectionReward = true;
+        }
+        else if (admobRewardPurpose == 7)
+        {
+            skipLevel = true;
         }
     }
 

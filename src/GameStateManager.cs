@@ -311,7 +311,7 @@ public class GameStateManager : MonoBehaviour {
 
 	void Update () {
 		if(useTimeLimit==true) TimeDown();
-		//check for reward video for respawn or double reward
+		//check for reward video for respawn, double reward or skipping the level
 		if(AdsManager.instance!=null) {
 			if(AdsManager.instance.reSpawnPlayer) {
 				AdsManager.instance.reSpawnPlayer = false;
@@ -321,6 +321,11 @@ public class GameStateManager : MonoBehaviour {
 			if(AdsManager.instance.doubleReward) {
 				AdsManager.instance.doubleReward = false;
 				GoogleRewardDouble();
+			}
+
+			if(AdsManager.instance.skipLevel) {
+				AdsManager.instance.skipLevel = false;
+				GoogleRewardSkipLevel();
 			}
 		}
 	}
@@ -846,9 +851,9 @@ public class GameStateManager : MonoBehaviour {
 	public void SkipLevelWatchVideo() {
 		//Check for unity
 		if(Advertisement.IsReady()) {
-			AdsManager.instance.ShowUnityRewardedVideoForRespawn();
+			AdsManager.instance.ShowUnityRewardedVideoForSkipLevel();
 		}else if(AdsManager.instance.rewardBasedVideo.IsLoaded()) {//Admob Reward Video is Loaded
-			AdsManager.instance.ShowAdmobRewardBasedVideo(2);
+			AdsManager.instance.ShowAdmobRewardBasedVideo(7);
 		}else {
 			infoDialoge.ShowInformation("Rewarded video can not loaded",skipLevel);
 		}

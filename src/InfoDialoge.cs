@@ -28,7 +28,8 @@ public class InfoDialoge : MonoBehaviour {
 	public void ShowInformation(string msg , List<GameObject> extraObjs) {
 		infoText.text = msg;
 		infoDialogeMenu.SetActive(true);
-		extraDialogesToHide = extraObjs;
+		// A copy, so clearing it on close leaves the caller's list as it was.
+		extraDialogesToHide = new List<GameObject>(extraObjs);
 	}
 
 	/// <summary>

@@ -43,21 +43,20 @@ public class MainMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Re-reports every achievement tier met on each menu start. A kill count of 51 to 99 falls in
-	/// no branch, so no tier is reported then.
+	/// Re-reports every achievement tier met on each menu start. Fewer than 10 kills report none.
 	/// </summary>
 	void PlayServicesInit(){
 
-		if (PlayerPrefsManager.GetEnemyKilled() <= 10) {
+		if (PlayerPrefsManager.GetEnemyKilled() >= 10 && PlayerPrefsManager.GetEnemyKilled() < 20) {
 
 			PlayServices.instance.Achivement_EnemyKill10 (100);
 
-		} else if (PlayerPrefsManager.GetEnemyKilled () > 10 && PlayerPrefsManager.GetEnemyKilled () <= 20) {
+		} else if (PlayerPrefsManager.GetEnemyKilled () >= 20 && PlayerPrefsManager.GetEnemyKilled () < 50) {
 
 			PlayServices.instance.Achivement_EnemyKill10 (100);
 			PlayServices.instance.Achivement_EnemyKill20 (100);
 
-		} else if (PlayerPrefsManager.GetEnemyKilled () > 20 && PlayerPrefsManager.GetEnemyKilled () <= 50) {
+		} else if (PlayerPrefsManager.GetEnemyKilled () >= 50 && PlayerPrefsManager.GetEnemyKilled () < 100) {
 
 			PlayServices.instance.Achivement_EnemyKill10 (100);
 			PlayServices.instance.Achivement_EnemyKill20 (100);

@@ -91,7 +91,10 @@ public class ObjectPool : MonoBehaviour
                 }
                 else if (!onlyPooled)
                 {
-                    return Instantiate(objectPrefabs[i]) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefabs[i]) as GameObject;
+                    // Named as its prefab, as the buffered copies are, so PoolObject can take it back.
+                    newObj.name = objectPrefabs[i].name;
+                    return newObj;
                 }
                 // Only the first prefab with a matching name is tried.
                 break;
@@ -126,7 +129,9 @@ public class ObjectPool : MonoBehaviour
                 }
                 else if (!onlyPooled)
                 {
-                    return Instantiate(objectPrefabs[i]) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefabs[i], pos, objectPrefabs[i].transform.rotation) as GameObject;
+                    newObj.name = objectPrefabs[i].name;
+                    return newObj;
                 }
                 break;
             }
@@ -161,7 +166,9 @@ public class ObjectPool : MonoBehaviour
                 }
                 else if (!onlyPooled)
                 {
-                    return Instantiate(objectPrefabs[i]) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefabs[i], pos, rotation) as GameObject;
+                    newObj.name = objectPrefabs[i].name;
+                    return newObj;
                 }
                 break;
             }
@@ -196,7 +203,9 @@ public class ObjectPool : MonoBehaviour
                 }
                 else if (!onlyPooled)
                 {
-                    return Instantiate(objectPrefabs[i]) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefabs[i], pos.position, pos.rotation) as GameObject;
+                    newObj.name = objectPrefabs[i].name;
+                    return newObj;
                 }
                 break;
             }

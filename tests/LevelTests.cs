@@ -226,6 +226,22 @@ public class LevelTests : HostTest
     }
 
     [Fact]
+    public void AVideoSkipsTheLevelFromUnityAdsOrAdMob()
+    {
+        ToLevel(1, 0);
+        Run("wait 0.5", "call GameStateManager.OkButton", "call GameStateManager.SkipLevelWatchVideo");
+        Assert.Equal("Level Completed !", Text("InfoText"));
+        Assert.True(Active("CompleteScreen"));
+        Assert.Equal(2, Pref("LevelsOfStoryOne"));
+
+        ToLevel(1, 1);
+        Advertisement.ready = false;
+        Run("wait 0.5", "call GameStateManager.OkButton", "call GameStateManager.SkipLevelWatchVideo", "wait 0.1");
+        Assert.True(Active("CompleteScreen"));
+        Assert.Equal(3, Pref("LevelsOfStoryOne"));
+    }
+
+    [Fact]
     public void PauseFreezesShowsAnAdAndItsTogglesSaveSettings()
     {
         ToLevel(1, 0);
@@ -266,9 +282,14 @@ public class LevelTests : HostTest
         GameObject[] explosions = Enumerable.Range(0, 3).Select(i => pool.GetObjectForType("Explosion", true, at)).ToArray();
         Assert.All(explosions, e => Assert.Equal(5f, e.transform.position.x));
         Assert.Null(pool.GetObjectForType("Explosion", true, Vector3.zero, Quaternion.identity));
-        Assert.NotNull(pool.GetObjectForType("Explosion", false, Vector3.zero, Quaternion.identity));
+        // Made anew when none is pooled: placed as asked, and taken back by the pool.
+        GameObject[] made = { pool.GetObjectForType("Explosion", false), pool.GetObjectForType("Explosion", false, new Vector3(6, 0, 0)),
+            pool.GetObjectForType("Explosion", false, new Vector3(7, 0, 0), Quaternion.identity), pool.GetObjectForType("Explosion", false, at) };
+        Assert.Equal(new[] { 0f, 6f, 7f, 5f }, made.Select(e => e.transform.position.x));
         pool.PoolObject(explosions[0]);
+        foreach (GameObject e in made) pool.PoolObject(e);
         Assert.False(explosions[0].activeSelf);
+        Assert.All(made, e => Assert.Same(container, e.transform.parent));
         Assert.Same(explosions[0], pool.GetObjectForType("Explosion", true));
     }
 

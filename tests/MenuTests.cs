@@ -68,16 +68,22 @@ public class MenuTests : HostTest
     [Fact]
     public void MainMenuShowsTheSaveReportsToPlayServicesAndOpensLinks()
     {
-        host.Start();
+        // No kills yet: no achievement is reported.
+        ToMenus();
+        Run("call MainMenu.ShowAchievements");
+        Assert.DoesNotContain("achievement_kill", Output);
+
         PlayerPrefsManager.SetEnemyKilled(25);
-        Run("call Splash.SeeReleventAds", "wait 4");
+        host.Start();
+        Run("wait 4");
         Assert.Equal("100", Text("TopBar/Cash"));
         Assert.Equal("Your Name", Text("TopBar/Name"));
         Assert.True(Active("NameDialog"));
         Assert.True(Active("MainMenu/NoAdsButton"));
 
         Run("call MainMenu.ShowAchievements", "call MainMenu.ShowLeaderboard");
-        Assert.Contains("achievement_kill_50: 100%", Output);
+        Assert.Contains("achievement_kill_20: 100%", Output);
+        Assert.DoesNotContain("achievement_kill_50", Output);
         Assert.Contains("leaderboard_max_score: 100", Output);
         Assert.Contains("leaderboard_enemy_kill: 25", Output);
 
