@@ -55,7 +55,7 @@ public class ObjectPool : MonoBehaviour
 
             for (int n = 0; n < bufferAmount; n++)
             {
-                GameObject newObj = Instantiate(obj) as GameObject;
+                GameObject newObj = Instantiate(obj);
                 // Dropping Unity's "(Clone)" suffix lets PoolObject match this copy to its prefab.
                 newObj.name = obj.name;
                 PoolObject(newObj);
@@ -91,7 +91,7 @@ public class ObjectPool : MonoBehaviour
                 }
                 else if (!onlyPooled)
                 {
-                    GameObject newObj = Instantiate(objectPrefabs[i]) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefabs[i]);
                     // Named as its prefab, as the buffered copies are, so PoolObject can take it back.
                     newObj.name = objectPrefabs[i].name;
                     return newObj;
@@ -129,7 +129,7 @@ public class ObjectPool : MonoBehaviour
                 }
                 else if (!onlyPooled)
                 {
-                    GameObject newObj = Instantiate(objectPrefabs[i], pos, objectPrefabs[i].transform.rotation) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefabs[i], pos, objectPrefabs[i].transform.rotation);
                     newObj.name = objectPrefabs[i].name;
                     return newObj;
                 }
@@ -166,7 +166,7 @@ public class ObjectPool : MonoBehaviour
                 }
                 else if (!onlyPooled)
                 {
-                    GameObject newObj = Instantiate(objectPrefabs[i], pos, rotation) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefabs[i], pos, rotation);
                     newObj.name = objectPrefabs[i].name;
                     return newObj;
                 }
@@ -203,7 +203,7 @@ public class ObjectPool : MonoBehaviour
                 }
                 else if (!onlyPooled)
                 {
-                    GameObject newObj = Instantiate(objectPrefabs[i], pos.position, pos.rotation) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefabs[i], pos.position, pos.rotation);
                     newObj.name = objectPrefabs[i].name;
                     return newObj;
                 }

@@ -54,7 +54,7 @@ public class Splash : MonoBehaviour {
             PlayerPrefsManager.DeleteAllData ();
         }
 
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // A zero first-run value marks a fresh install; every default below is written only then,
         // so later launches keep saved progress.
