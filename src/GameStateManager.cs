@@ -207,9 +207,7 @@ public class GameStateManager : MonoBehaviour {
 		secondsOfCurrentLevel = getSeconds;
 		minutesOfCurrentLevel = getMinutes;
 		seconds = getSeconds;
-		seconds = secondsOfCurrentLevel;
 		minutes = getMinutes;
-		minutes = minutesOfCurrentLevel;
 		useMinimap = useMap;
 		objectiveText = getLevelObj;
 		currentActiveLevel = currentLevel;
@@ -403,8 +401,7 @@ public class GameStateManager : MonoBehaviour {
 		if(AdsManager.instance!=null) {
 			AdsManager.instance.ShowAdmobBanner();
 		}
-		Transform playerPosition = currentPlayer.transform;
-		StartCoroutine(SpawnPlayer(playerPosition));
+		StartCoroutine(SpawnPlayer(currentPlayer.transform));
 	}
 
 	/// <summary>
@@ -658,7 +655,6 @@ public class GameStateManager : MonoBehaviour {
 	}
 
 	private void SpawnPlayer() {
-		int index=PlayerPrefsManager.GetCurrentlySelectedPlayer();
 		currentPlayer = playerSpawner.SpawnPlayer();
 		playerCam = Camera.main.gameObject;
 		if(useMinimap==true) {
