@@ -48,7 +48,7 @@ public class EnemyManager : MonoBehaviour
     [Header("Boxers")] public List<GameObject> boxers = new List<GameObject>();
 
     // For Level
-    int j = 0;
+    int storyLevel = 0;
 
     void Awake()
     {
@@ -59,20 +59,20 @@ public class EnemyManager : MonoBehaviour
     {
         optimizerCount = 0;
 
-        // Maps 1 and 2 keep separate story progress. On any other map j stays 0, so Spawn takes
-        // the fixed-position branch.
+        // Maps 1 and 2 keep separate story progress. On any other map storyLevel stays 0, so Spawn
+        // takes the fixed-position branch.
         if (PlayerPrefsManager.GetMap() == 1)
         {
-            j = PlayerPrefsManager.GetCurrentLevelOfStoryOne();
+            storyLevel = PlayerPrefsManager.GetCurrentLevelOfStoryOne();
         }
 
         if (PlayerPrefsManager.GetMap() == 2)
         {
-            j = PlayerPrefsManager.GetCurrentLevelOfStoryTwo();
+            storyLevel = PlayerPrefsManager.GetCurrentLevelOfStoryTwo();
         }
 
 
-        // Runs after j is read, because Spawn branches on it.
+        // Runs after storyLevel is read, because Spawn branches on it.
         Spawn();
     }
 
@@ -130,7 +130,7 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     void Spawn()
     {
-        if (j >= 5)
+        if (storyLevel >= 5)
         {
             // Each call reads progress on its own, so all three types end up at the same tier.
             shooterDifficulty = SetEnemiesDifficultyLevel();
@@ -278,37 +278,36 @@ public class EnemyManager : MonoBehaviour
     {
         if (PlayerPrefsManager.GetMap() == 1)
         {
-            // This local shadows the field j.
-            int j = PlayerPrefsManager.GetCurrentLevelOfStoryOne() + 1;
-            if (j < 5)
+            int level = PlayerPrefsManager.GetCurrentLevelOfStoryOne() + 1;
+            if (level < 5)
             {
                 return Difficulty.Noob;
             }
-            else if (j < 10)
+            else if (level < 10)
             {
                 return Difficulty.VeryEasy;
             }
-            else if (j < 20)
+            else if (level < 20)
             {
                 return Difficulty.Easy;
             }
-            else if (j < 30)
+            else if (level < 30)
             {
                 return Difficulty.Medium;
             }
-            else if (j < 50)
+            else if (level < 50)
             {
                 return Difficulty.Difficult;
             }
-            else if (j < 100)
+            else if (level < 100)
             {
                 return Difficulty.Extreme;
             }
-            else if (j < 150)
+            else if (level < 150)
             {
                 return Difficulty.Hard;
             }
-            else if (j < 200)
+            else if (level < 200)
             {
                 return Difficulty.VeryHard;
             }
@@ -319,36 +318,36 @@ public class EnemyManager : MonoBehaviour
         }
         else if (PlayerPrefsManager.GetMap() == 2)
         {
-            int j = PlayerPrefsManager.GetCurrentLevelOfStoryTwo() + 1;
-            if (j < 5)
+            int level = PlayerPrefsManager.GetCurrentLevelOfStoryTwo() + 1;
+            if (level < 5)
             {
                 return Difficulty.Noob;
             }
-            else if (j < 10)
+            else if (level < 10)
             {
                 return Difficulty.VeryEasy;
             }
-            else if (j < 20)
+            else if (level < 20)
             {
                 return Difficulty.Easy;
             }
-            else if (j < 30)
+            else if (level < 30)
             {
                 return Difficulty.Medium;
             }
-            else if (j < 50)
+            else if (level < 50)
             {
                 return Difficulty.Difficult;
             }
-            else if (j < 100)
+            else if (level < 100)
             {
                 return Difficulty.Extreme;
             }
-            else if (j < 150)
+            else if (level < 150)
             {
                 return Difficulty.Hard;
             }
-            else if (j < 200)
+            else if (level < 200)
             {
                 return Difficulty.VeryHard;
             }
@@ -372,44 +371,44 @@ public class EnemyManager : MonoBehaviour
     {
         if (PlayerPrefsManager.GetMap() == 1)
         {
-            int j = PlayerPrefsManager.GetCurrentLevelOfStoryOne() + 1;
+            int level = PlayerPrefsManager.GetCurrentLevelOfStoryOne() + 1;
 
-            if (j < 5)
+            if (level < 5)
             {
                 maxEnemiesToShow = Random.Range(5, 7);
                 return 3;
             }
-            else if (j < 10)
+            else if (level < 10)
             {
                 maxEnemiesToShow = Random.Range(5, 7);
                 return Random.Range(4, 6);
             }
-            else if (j < 20)
+            else if (level < 20)
             {
                 maxEnemiesToShow = Random.Range(5, 8);
                 return Random.Range(6, 10);
             }
-            else if (j < 30)
+            else if (level < 30)
             {
                 maxEnemiesToShow = Random.Range(6, 9);
                 return Random.Range(6, 10);
             }
-            else if (j < 50)
+            else if (level < 50)
             {
                 maxEnemiesToShow = Random.Range(6, 9);
                 return Random.Range(10, 15);
             }
-            else if (j < 100)
+            else if (level < 100)
             {
                 maxEnemiesToShow = Random.Range(9, 12);
                 return Random.Range(15, 20);
             }
-            else if (j < 150)
+            else if (level < 150)
             {
                 maxEnemiesToShow = Random.Range(9, 12);
                 return Random.Range(20, 25);
             }
-            else if (j < 200)
+            else if (level < 200)
             {
                 maxEnemiesToShow = Random.Range(12, 14);
                 return Random.Range(20, 25);
@@ -422,44 +421,44 @@ public class EnemyManager : MonoBehaviour
         }
         else if (PlayerPrefsManager.GetMap() == 2)
         {
-            int j = PlayerPrefsManager.GetCurrentLevelOfStoryTwo() + 1;
+            int level = PlayerPrefsManager.GetCurrentLevelOfStoryTwo() + 1;
 
-            if (j < 5)
+            if (level < 5)
             {
                 maxEnemiesToShow = Random.Range(5, 7);
                 return 3;
             }
-            else if (j < 10)
+            else if (level < 10)
             {
                 maxEnemiesToShow = Random.Range(5, 7);
                 return Random.Range(4, 6);
             }
-            else if (j < 20)
+            else if (level < 20)
             {
                 maxEnemiesToShow = Random.Range(5, 8);
                 return Random.Range(6, 10);
             }
-            else if (j < 30)
+            else if (level < 30)
             {
                 maxEnemiesToShow = Random.Range(6, 9);
                 return Random.Range(6, 10);
             }
-            else if (j < 50)
+            else if (level < 50)
             {
                 maxEnemiesToShow = Random.Range(6, 9);
                 return Random.Range(10, 15);
             }
-            else if (j < 100)
+            else if (level < 100)
             {
                 maxEnemiesToShow = Random.Range(9, 12);
                 return Random.Range(15, 20);
             }
-            else if (j < 150)
+            else if (level < 150)
             {
                 maxEnemiesToShow = Random.Range(9, 12);
                 return Random.Range(20, 25);
             }
-            else if (j < 200)
+            else if (level < 200)
             {
                 maxEnemiesToShow = Random.Range(12, 14);
                 return Random.Range(20, 25);

@@ -918,8 +918,8 @@ public class GameStateManager : MonoBehaviour {
 	#endregion
 
 	#region old loading Sceen system
-	IEnumerator LoadTheLevel(int a) {
-		ao=SceneManager.LoadSceneAsync(a);
+	IEnumerator LoadTheLevel(int sceneIndex) {
+		ao=SceneManager.LoadSceneAsync(sceneIndex);
 		loadingRadial.fillAmount=0;
 		loadingText.text=string.Empty;
 		loading.SetActive(true);
@@ -938,8 +938,8 @@ public class GameStateManager : MonoBehaviour {
 		}
 	}
 
-	IEnumerator LoadTheLevel(string a) {
-		ao=SceneManager.LoadSceneAsync(a);
+	IEnumerator LoadTheLevel(string sceneName) {
+		ao=SceneManager.LoadSceneAsync(sceneName);
 		loading.SetActive(true);
 		loadingRadial.fillAmount=0;
 		loadingText.text=string.Empty;

@@ -21,7 +21,7 @@ public class LevelManager : MonoBehaviour {
 	[Header("Reward Of Player")]
 	public int onLevelCompleteCash;
 
-	int j;
+	int spawnerIndex;
 
 	[Header("MiniMap")]
 	public bool useMinimap;
@@ -30,26 +30,26 @@ public class LevelManager : MonoBehaviour {
 	public GameObject[] playerSpawners;
 
 	/// <summary>
-	/// j wraps the saved level index into the spawner range, e.g. index 7 with 3 spawners gives 1.
-	/// When the map is neither 1 nor 2, j stays 0.
+	/// spawnerIndex wraps the saved level index into the spawner range, e.g. index 7 with 3
+	/// spawners gives 1. When the map is neither 1 nor 2, spawnerIndex stays 0.
 	/// </summary>
 	void Start(){
 
 		if(PlayerPrefsManager.GetMap()==1){
 
-			j=PlayerPrefsManager.GetCurrentLevelOfStoryOne();
+			spawnerIndex=PlayerPrefsManager.GetCurrentLevelOfStoryOne();
 			// An empty playerSpawners array would make this loop run forever, so at least one
 			// spawner is required.
-			while (j >= playerSpawners.Length) {
-				j = j - playerSpawners.Length;
+			while (spawnerIndex >= playerSpawners.Length) {
+				spawnerIndex = spawnerIndex - playerSpawners.Length;
 			}
 
 		}
 		else if(PlayerPrefsManager.GetMap()==2){
 
-			j=PlayerPrefsManager.GetCurrentLevelOfStoryTwo();
-			while (j >= playerSpawners.Length) {
-				j = j - playerSpawners.Length;
+			spawnerIndex=PlayerPrefsManager.GetCurrentLevelOfStoryTwo();
+			while (spawnerIndex >= playerSpawners.Length) {
+				spawnerIndex = spawnerIndex - playerSpawners.Length;
 			}
 
 		}
@@ -60,7 +60,7 @@ public class LevelManager : MonoBehaviour {
 
 			GameStateManager.instance.SetCurrentLevelObjective (onLevelCompleteCash,useTime,seconds,minutes,objective,
 				mustWatchCutScene,skipTime,useMinimap,GetComponent<LevelManager>(),
-				playerSpawners[j].GetComponent<SpawnController>());
+				playerSpawners[spawnerIndex].GetComponent<SpawnController>());
 		
 		}
 
@@ -69,7 +69,7 @@ public class LevelManager : MonoBehaviour {
 
 			GameStateManager.instance.SetCurrentLevelObjective (onLevelCompleteCash, useTime, seconds, minutes, objective,
 				useMinimap, GetComponent<LevelManager>(),
-				playerSpawners[j].GetComponent<SpawnController>());
+				playerSpawners[spawnerIndex].GetComponent<SpawnController>());
 		}
 
 	}

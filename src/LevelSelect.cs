@@ -166,22 +166,22 @@ public class LevelSelect : MonoBehaviour {
 		
 		mapImage.GetComponent<Image> ().sprite = mapImages [value-1];
 		mapText.GetComponent<Text> ().text = mapTexts [value-1];
-		PlayerPrefsManager.SetSMap (value);
+		PlayerPrefsManager.SetMap (value);
 	
 	}
 	public void CheckLocks(){
 
-		int temp= PlayerPrefsManager.GetLevelsOfStory_One ();
-		// Unlocked count is capped at the button count, so buttons with index below temp are
-		// usable and the rest show their lock child.
-		if(temp>levels.Length){temp=levels.Length;}
+		int unlockedLevels= PlayerPrefsManager.GetLevelsOfStory_One ();
+		// Unlocked count is capped at the button count, so buttons with index below unlockedLevels
+		// are usable and the rest show their lock child.
+		if(unlockedLevels>levels.Length){unlockedLevels=levels.Length;}
 
 		for (int i = 0; i < levels.Length; i++) {
 
 			levels[i].transform.GetChild (0).GetComponent<Text> ().text=string.Empty;
 			levels[i].transform.GetChild (0).GetComponent<Text> ().text = (i+1).ToString();
 
-			if(temp>i){
+			if(unlockedLevels>i){
 				levels [i].transform.GetChild (1).gameObject.SetActive (false);
 				levels [i].GetComponent<Button> ().interactable = true;
 
@@ -376,9 +376,9 @@ public class LevelSelect : MonoBehaviour {
 
 	}
 
-	IEnumerator LoadTheLevel (int a){
+	IEnumerator LoadTheLevel (int sceneIndex){
 
-		ao = SceneManager.LoadSceneAsync (a);
+		ao = SceneManager.LoadSceneAsync (sceneIndex);
 
 		
 		loadingRadial.fillAmount = 0;
@@ -407,9 +407,9 @@ public class LevelSelect : MonoBehaviour {
 
 	}
 
-	IEnumerator LoadTheLevel (string a){
+	IEnumerator LoadTheLevel (string sceneName){
 
-		ao = SceneManager.LoadSceneAsync (a);
+		ao = SceneManager.LoadSceneAsync (sceneName);
 
 		Loading.SetActive (true);
 		loadingRadial.fillAmount = 0;

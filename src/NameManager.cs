@@ -9,7 +9,7 @@ public GameObject okButton;
 public GameObject placeholderText;
 public GameObject required;
 
-	string name;
+	string playerName;
 
 public AudioSource buttonAudioSource;
 
@@ -55,9 +55,9 @@ public void SetName(){
 
 	} else {
 
-		name = nameInput.GetComponent<InputField> ().text;
+		playerName = nameInput.GetComponent<InputField> ().text;
 
-		PlayerPrefsManager.SetPlayerName (name);
+		PlayerPrefsManager.SetPlayerName (playerName);
 		// The value 3 marks the name as set, so MainMenu no longer opens the name dialog.
 		PlayerPrefsManager.SetIsPlayerNameSet (3);
 

@@ -85,7 +85,7 @@ public static class PlayerPrefsManager
     /// The chosen story map, 1-based.
     /// </summary>
     public static int GetMap() { return PlayerPrefs.GetInt("Map"); }
-    public static void SetSMap(int value) { PlayerPrefs.SetInt("Map", value); }
+    public static void SetMap(int value) { PlayerPrefs.SetInt("Map", value); }
 
     public static int GetLevelsOfStory_One() { return PlayerPrefs.GetInt("LevelsOfStoryOne"); }
     public static void SetLevelsOfStory_One(int value) { PlayerPrefs.SetInt("LevelsOfStoryOne", value); }

@@ -152,11 +152,11 @@ public class Splash : MonoBehaviour {
         Instantiate (playServices);
 
         loadingScreen.SetActive (true);
-        StartCoroutine (Method ());
+        StartCoroutine (LoadAfterDelay ());
 
     }
 	
-	private IEnumerator Method()
+	private IEnumerator LoadAfterDelay()
     {
         loadingRadial.fillAmount = 0;
         loadingText.text =  string.Empty;
@@ -170,9 +170,9 @@ public class Splash : MonoBehaviour {
         StartCoroutine (LoadTheLevel (SceneManager.GetActiveScene ().buildIndex + 1));
     }
 
-    private IEnumerator LoadTheLevel(int a)
+    private IEnumerator LoadTheLevel(int sceneIndex)
     {
-        ao = SceneManager.LoadSceneAsync (a);
+        ao = SceneManager.LoadSceneAsync (sceneIndex);
 
         while (!ao.isDone) 
         {

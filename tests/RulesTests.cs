@@ -14,7 +14,7 @@ public class RulesTests
         PlayerPrefsManager.SetEnemyKilled(1);
         PlayerPrefsManager.SetEnemyKilled(1);
         Assert.Equal(2, PlayerPrefsManager.GetEnemyKilled());
-        PlayerPrefsManager.SetSMap(2);
+        PlayerPrefsManager.SetMap(2);
         Assert.Equal(2, PlayerPrefsManager.GetMap());
 
         // The back-button rotations read "ShowAds" straight from PlayerPrefs: with ads bought they
