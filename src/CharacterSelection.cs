@@ -600,38 +600,6 @@ public class CharacterSelection : MonoBehaviour
 	// Rotates ad networks on each back press, as level selection does, on this screen's own counter.
 	public void AdsOnBackButton( )
 	{
-		if( PlayerPrefs.GetInt( "ShowAds" ) != 3 )
-		{
-			if( adsCounter == 0 )
-			{
-				if( Advertisement.IsReady( ) )
-				{
-					AdsManager.instance.ShowUnityAd( );
-				}
-				else
-				{
-					AdsManager.instance.ShowAdmobInterstitial( );
-				}
-				adsCounter = 1;
-			}
-			else if( adsCounter == 1 )
-			{
-				AdsManager.instance.ShowAdmobInterstitial( );
-				adsCounter = 2;
-			}
-			else if( adsCounter == 2 )
-			{
-				if( ChartboostSDK.Chartboost.hasInterstitial( ChartboostSDK.CBLocation.Default ) )
-				{
-					AdsManager.instance.ShowChartboostInterstitial( );
-				}
-				else
-				{
-					AdsManager.instance.ShowAdmobInterstitial( );
-					ChartboostSDK.Chartboost.cacheInterstitial( ChartboostSDK.CBLocation.Default );
-				}
-				adsCounter = 0;
-			}
-		}
+		LevelSelect.ShowAdInTurn( ref adsCounter );
 	}
 }

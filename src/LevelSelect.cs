@@ -439,10 +439,17 @@ public class LevelSelect : MonoBehaviour {
 	/// AdMob fallback that also caches the next Chartboost interstitial.
 	/// </summary>
 	public void AdsOnBackButton(){
+		ShowAdInTurn(ref adsCounter);
+	}
+
+	/// <summary>
+	/// The rotation itself, on the caller's own counter; the gun screen runs it on its counter too.
+	/// </summary>
+	public static void ShowAdInTurn(ref int counter){
 		// A ShowAds value of 3 turns off every interstitial here.
 		if(PlayerPrefs.GetInt("ShowAds")!=3)
 		{
-			if (adsCounter == 0)
+			if (counter == 0)
 			{
 				if (Advertisement.IsReady())
 				{
@@ -452,14 +459,14 @@ public class LevelSelect : MonoBehaviour {
 				{
 					AdsManager.instance.ShowAdmobInterstitial();
 				}
-				adsCounter = 1;
+				counter = 1;
 			}
-			else if (adsCounter == 1)
+			else if (counter == 1)
 			{
 				AdsManager.instance.ShowAdmobInterstitial();
-				adsCounter = 2;
+				counter = 2;
 			}
-			else if (adsCounter == 2)
+			else if (counter == 2)
 			{
 				if (ChartboostSDK.Chartboost.hasInterstitial(ChartboostSDK.CBLocation.Default))
 				{
@@ -471,7 +478,7 @@ public class LevelSelect : MonoBehaviour {
 					ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.Default);
 				}
 
-				adsCounter = 0;
+				counter = 0;
 			}
 
 		}
